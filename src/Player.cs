@@ -26,7 +26,7 @@ public class Player : Entity
         pointsText = GameObject.Find("Points").GetComponent<Text>();
         PlayerStats.INSTANCE.LoadStats();
         // Health comes from saved stats, so LoadStats must run before this index is read.
-        maxHealth = PlayerStats.INSTANCE.SkillValue[(int)PlayerStats.STAT.HP];
+        maxHealth = PlayerStats.INSTANCE.SkillValue[(int)PlayerStats.Upgrade.HEALTH];
         curHealth = maxHealth;
         UpdateHealthBar();
     }
