@@ -48,7 +48,7 @@ public class Cooldown {
     {
         // SetTimeLeft(0) puts the start a full cooldown in the past, so the next frame counts as
         // ready.
-        this.timeStart = Time.time + cooldownTime - timeLeft;
+        this.timeStart = Time.time - cooldownTime + timeLeft;
     }
 
 }

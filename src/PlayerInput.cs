@@ -176,19 +176,19 @@ public class PlayerInput : MonoBehaviour
             //keyup
             if (prevState.Buttons.A == ButtonState.Pressed && state.Buttons.A == ButtonState.Released)
             {
-                faceButtonEvents.aButtonPressed.Invoke();
+                faceButtonEvents.aButtonReleased.Invoke();
             }
             if (prevState.Buttons.X == ButtonState.Pressed && state.Buttons.X == ButtonState.Released)
             {
-                faceButtonEvents.xButtonPressed.Invoke();
+                faceButtonEvents.xButtonReleased.Invoke();
             }
             if (prevState.Buttons.Y == ButtonState.Pressed && state.Buttons.Y == ButtonState.Released)
             {
-                faceButtonEvents.yButtonPressed.Invoke();
+                faceButtonEvents.yButtonReleased.Invoke();
             }
             if (prevState.Buttons.B == ButtonState.Pressed && state.Buttons.B == ButtonState.Released)
             {
-                faceButtonEvents.bButtonPressed.Invoke();
+                faceButtonEvents.bButtonReleased.Invoke();
             }
 
 

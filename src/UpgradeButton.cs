@@ -15,7 +15,8 @@ public class UpgradeButton : MonoBehaviour
     private void StartUp()
     {
     }
-    private void ButtonClicked()
+    public void ButtonClicked()
     {
+        shop.UpgradeClicked(Upgrade);
     }
 }
