@@ -133,9 +133,9 @@ public static class Program
         if (player && player.gameObject.activeInHierarchy)
         {
             PlayerShoot shoot = player.GetComponent<PlayerShoot>();
-            Console.WriteLine("  player health {0}/{1} bar {2:0.00} at {3} facing {4:0} colour {5} gun {6}",
+            Console.WriteLine("  player health {0}/{1} bar {2:0.00} speed {3} at {4} facing {5:0} colour {6} gun {7}",
                               player.curHealth, player.maxHealth, player.GetComponentsInChildren<Image>()[0].transform.localScale.x,
-                              player.transform.position, player.transform.rotation.eulerAngles.z,
+                              player.GetInputManager().movementSpeed, player.transform.position, player.transform.rotation.eulerAngles.z,
                               shoot.red ? "red" : shoot.green ? "green" : shoot.blue ? "blue" : "none", shoot.currentGun.name);
         }
         else
