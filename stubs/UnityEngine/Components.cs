@@ -169,11 +169,6 @@ namespace UnityEngine
             Values[key] = value;
         }
 
-        public static void DeleteAll()
-        {
-            Values.Clear();
-        }
-
         public static void Save()
         {
             File.WriteAllLines(filePath, Values.Select(pair => string.Format(CultureInfo.InvariantCulture, "{0}\t{1}\t{2}",
@@ -198,21 +193,15 @@ namespace UnityEngine
 
     public class HeaderAttribute : PropertyAttribute
     {
-        public readonly string header;
-
         public HeaderAttribute(string header)
         {
-            this.header = header;
         }
     }
 
     public class TooltipAttribute : PropertyAttribute
     {
-        public readonly string tooltip;
-
         public TooltipAttribute(string tooltip)
         {
-            this.tooltip = tooltip;
         }
     }
 
