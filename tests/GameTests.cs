@@ -133,7 +133,7 @@ public class GameTests : SceneTest
     {
         Grenade grenade = new GameObject("Grenade").AddComponent<Grenade>();
         grenade.ShotCount = 8;
-        GameScene.Field(grenade, "test").SetValue(grenade, true);
+        GameScene.Set(grenade, "test", true);
         Frames(50);
         Assert.True(grenade.transform.localScale.x > 5);
         Assert.True(grenade.transform.position.x > 4);
@@ -427,7 +427,7 @@ public class GameTests : SceneTest
         Frames(4);
         Assert.Empty(Bullets());
 
-        GameScene.Field(scene.singleFire, "bulletLifetime").SetValue(scene.singleFire, .1f);
+        GameScene.Set(scene.singleFire, "bulletLifetime", .1f);
         Shoot.Shoot();
         Frames(4);
         Assert.Single(Bullets());
