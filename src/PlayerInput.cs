@@ -193,11 +193,11 @@ public class PlayerInput : MonoBehaviour
 
 
             //Trigger Button
-            if (prevState.Triggers.Left == 0 && state.Triggers.Left >= triggerThreshold)
+            if (prevState.Triggers.Left < triggerThreshold && state.Triggers.Left >= triggerThreshold)
             {
                 triggerButtonEvents.leftTriggerPressed.Invoke();
             }
-            if (prevState.Triggers.Right == 0 && state.Triggers.Right >= triggerThreshold)
+            if (prevState.Triggers.Right < triggerThreshold && state.Triggers.Right >= triggerThreshold)
             {
                 triggerButtonEvents.rightTriggerPressed.Invoke();
             }
