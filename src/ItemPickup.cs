@@ -4,19 +4,29 @@ using UnityEngine;
 
 /// <summary>
 /// Swaps in a copy of gunType for the length of switchBack, then restores the gun the player had
-/// before.
+/// before any pickup, unless a later pickup has swapped in its own gun meanwhile.
 /// </summary>
 public class ItemPickup : MonoBehaviour
 {
     public GunType gunType;
     private GunType oldGun;
+    private GunType lentGun;
 
     public Cooldown switchBack;
 
     public void Pickup()
     {
         oldGun = Player.INSTANCE.GetComponent<PlayerShoot>().currentGun;
-        Player.INSTANCE.GetComponent<PlayerShoot>().currentGun = Instantiate<GunType>(gunType);
+        // A gun still lent by another pickup is not kept: that pickup's old gun comes back instead.
+        foreach (ItemPickup other in FindObjectsOfType<ItemPickup>())
+        {
+            if (other.lentGun == oldGun)
+            {
+                oldGun = other.oldGun;
+            }
+        }
+        lentGun = Instantiate<GunType>(gunType);
+        Player.INSTANCE.GetComponent<PlayerShoot>().currentGun = lentGun;
         Player.INSTANCE.GetComponent<PlayerShoot>().currentGun.shootCooldown.Start();
 
         switchBack.Start();
@@ -37,7 +47,7 @@ public class ItemPickup : MonoBehaviour
             yield return null;
         }
         // The player may be gone by the time the timer ends, for example after a restart.
-        if (Player.INSTANCE != null)
+        if (Player.INSTANCE != null && Player.INSTANCE.GetComponent<PlayerShoot>().currentGun == lentGun)
         {
             Player.INSTANCE.GetComponent<PlayerShoot>().currentGun = type as GunType;
         }
