@@ -80,6 +80,15 @@ public class GameTests : SceneTest
         Frames(3);
         Assert.Single(Bullets());
         Assert.Empty(Sounds());
+
+        // A gradual pull that reads below the threshold for one step still fires on crossing it.
+        pad.Triggers.Right = 0;
+        Frames(10);
+        pad.Triggers.Right = .1f;
+        Frames(1);
+        pad.Triggers.Right = 1;
+        Frames(1);
+        Assert.Equal(new[] { "green shot" }, Sounds());
     }
 
     [Fact]
@@ -261,6 +270,15 @@ public class GameTests : SceneTest
         Frames(250);
         Assert.IsType<DoubleFireType>(Shoot.currentGun);
         Frames(2);
+        Assert.Same(scene.singleFire, Shoot.currentGun);
+
+        // A second pickup while the first is lent keeps its gun to its own end, then the first gun.
+        Spawn<ItemPickup>(scene.drops[1], 0, 0);
+        Frames(100);
+        Spawn<ItemPickup>(scene.drops[2], 0, 0);
+        Frames(160);
+        Assert.IsType<RainbowGunType>(Shoot.currentGun);
+        Frames(100);
         Assert.Same(scene.singleFire, Shoot.currentGun);
     }
 
