@@ -64,7 +64,6 @@ public class ProjectileBase : MonoBehaviour
         // Direction is taken once, so a bullet keeps its heading if rotated later. Movement is per
         // frame, not scaled by time.
         Forward = transform.right;
-        BulletSpeed = 1;
         Destroy(gameObject, BulletLifeTime);
     }
 
