@@ -272,7 +272,7 @@ public class GameTests : SceneTest
         Frames(2);
         Assert.Same(scene.singleFire, Shoot.currentGun);
 
-        // A second pickup while the first is lent keeps its gun to its own end, then the first gun.
+        // A second pickup while the first is lent keeps its gun to its own end, then the gun from before both.
         Spawn<ItemPickup>(scene.drops[1], 0, 0);
         Frames(100);
         Spawn<ItemPickup>(scene.drops[2], 0, 0);
