@@ -49,7 +49,7 @@ public class ItemPickup : MonoBehaviour
         // The player may be gone by the time the timer ends, for example after a restart.
         if (Player.INSTANCE != null && Player.INSTANCE.GetComponent<PlayerShoot>().currentGun == lentGun)
         {
-            Player.INSTANCE.GetComponent<PlayerShoot>().currentGun = type as GunType;
+            Player.INSTANCE.GetComponent<PlayerShoot>().currentGun = type;
         }
         yield break;
     }

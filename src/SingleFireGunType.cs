@@ -10,9 +10,6 @@ public class SingleFireGunType : GunType
     {
 
         GameObject bullet = Instantiate(projectilePrefab);
-        // p is unused; each call below fetches the component again.
-        ProjectileBase p = bullet.GetComponent<ProjectileBase>();
-
         bullet.GetComponent<ProjectileBase>().SetBulletColor(color);
         bullet.GetComponent<ProjectileBase>().SetBulletLife(bulletLifetime);
         bullet.transform.position = position;
