@@ -45,19 +45,18 @@ public class ProjectileBase : MonoBehaviour
         //this is in charge of making the color glow, and assigning the correct sprite.
         SpriteRend.material = MatTemp;
         SpriteRend.material.EnableKeyword("_EMISSION");
-        Color tempColor = BulletColor;
-        Color glow = tempColor * 1.8f;
+        Color glow = BulletColor * 1.8f;
         SpriteRend.material.SetColor("_EmissionColor", glow);
-        if (tempColor.Equals(Color.green))
+        if (BulletColor.Equals(Color.green))
         {
             SpriteRend.sprite = greenSprite;
         }
 
-        if (tempColor.Equals(Color.blue))
+        if (BulletColor.Equals(Color.blue))
         {
             SpriteRend.sprite = blueSprite;
         }
-        if (tempColor.Equals(Color.red))
+        if (BulletColor.Equals(Color.red))
         {
             SpriteRend.sprite = redSprite;
         }
