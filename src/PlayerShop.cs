@@ -80,20 +80,16 @@ public class PlayerShop : MonoBehaviour
         {
             switch (_upgrade)
             {
-                case 1:
-                    //health
+                case (int)Upgrade.HEALTH:
                     SkillValue[_upgrade] += 20;
                     break;
-                case 2:
-                    //speed
+                case (int)Upgrade.SPEED:
                     SkillValue[_upgrade] += .5f;
                     break;
-                case 3:
-                    //pierce
+                case (int)Upgrade.PIERCING:
                     SkillValue[_upgrade] += 1;
                     break;
-                case 4:
-                    //firerate
+                case (int)Upgrade.FIRERATE:
                     SkillValue[_upgrade] += .1f;
                     break;
                 default:
